@@ -204,8 +204,7 @@ namespace Slide2Send
             {
                 klvMessages.SelectedItemColor = SettingsService.HexStringToColor(Colorsettings.SelectedItemColor);
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-                // The Milliseconds component of two seconds is 0, not 2000, so the interval is 0.
-                timer.Interval = TimeSpan.FromSeconds(2).Milliseconds;
+                timer.Interval = (int)TimeSpan.FromSeconds(2).TotalMilliseconds;
                 timer.Tick += new EventHandler(timer_Tick);
                 timer.Enabled = true;
             }

@@ -67,7 +67,7 @@ namespace Slide2Send
             {
                 item.SelectedItemColor = SettingsService.HexStringToColor(Colorsettings.SelectedItemColor);
                 Timer t = new Timer();
-                t.Interval = (new TimeSpan(0, 0, 2).Milliseconds);
+                t.Interval = (int)(new TimeSpan(0, 0, 2).TotalMilliseconds);
                 t.Tick += new EventHandler(timer_Tick);
                 t.Enabled = true;
 

@@ -136,7 +136,7 @@ namespace Slide2Send
                     // The image file is named after the dictionary key, in a UI folder next to the
                     // executable. If a file is missing, the exception escapes after the finally
                     // block runs.
-                    Image image = new Bitmap(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase),
+                    Image image = new Bitmap(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location),
                                "UI/" + pair.Key + ".png"));
                     KListItem listitem = new KListItem(klcInboxMessages, pair.Value.DisplayName, pair.Value, image, Guid.Empty);
                     listitem.XIndex = 0;
@@ -163,7 +163,7 @@ namespace Slide2Send
                 // FormFolderList depends on this value being set before the timer pushes it.
                 FormMain.chosenfolder = listItem.Text;
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-                timer.Interval = TimeSpan.FromSeconds(2).Milliseconds;
+                timer.Interval = (int)TimeSpan.FromSeconds(2).TotalMilliseconds;
                 timer.Tick += new EventHandler(timer_Tick);
                 timer.Enabled = true;
             }

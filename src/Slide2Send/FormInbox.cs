@@ -37,6 +37,7 @@ namespace Slide2Send
             // never detached in the code shown.
             FormMain.Smscollection.SmsRecieved += new SmsCollection.SmsRecievedHandler(smscollection_SmsRecieved);
             FormMain.Smscollection.SmsListChanged += new SmsCollection.SmsListChangedHandler(smscollection_SmsListChanged);
+            FormMain.Smscollection.SmsDelete += new SmsCollection.SmsDeleteHandler(smscollection_SmsListChanged);
             this.button1.Text = Languagesettings.Language.About;
             this.button2.Text = Languagesettings.Language.DeleteAll;
             this.button3.Text = Languagesettings.Language.Exit;
@@ -105,9 +106,7 @@ namespace Slide2Send
             {
                 item.SelectedItemColor = SettingsService.HexStringToColor(Colorsettings.SelectedItemColor);
                 Timer t = new Timer();
-                // TimeSpan.Milliseconds is the milliseconds component, not the total, so 2 seconds
-                // yields 0 here rather than 2000.
-                t.Interval = (new TimeSpan(0, 0, 2).Milliseconds);
+                t.Interval = (int)(new TimeSpan(0, 0, 2).TotalMilliseconds);
                 t.Tick += new EventHandler(timer_Tick);
                 t.Enabled = true;
 

@@ -29,23 +29,23 @@ namespace Slide2Send
             {
                 foreach (MySmsMessage smsmessage in messages)
                 {
-                    IMAPIMessage message = (IMAPIMessage)smsmessage;
                     Image img = null;
 
                     //reset contact
                     contact = null;
-                    if (message.Sender != null)
+                    if (smsmessage.Sender != null)
                     {
 
                         try
                         {
-                            int contactnumber = cf.Items.Find(pdContact, message.Sender.ToString());
+                            int contactnumber = cf.Items.Find(pdContact, smsmessage.Sender.ToString());
                             if (contactnumber >= 0)
                             {
                                 contact = cf.Items[contactnumber];
 
                                 if (contact.Picture != null)
                                 {
+                                    img = ResizeServices.ResizeBitmap(contact.Picture, imagesize, imagesize);
                                 }
                             }
                         }
@@ -58,7 +58,7 @@ namespace Slide2Send
                     }
 
                     ISmsListItem item = null;
-                    item = new SmsListItem(new MySmsMessage(message, false), contact, img);
+                    item = new SmsListItem(smsmessage, contact, img);
                     liste.Add(item);
                 }
 
@@ -134,6 +134,7 @@ namespace Slide2Send
                                     contact = cf.Items[contactnumber];
                                     if (contact.Picture != null)
                                     {
+                                        img = ResizeServices.ResizeBitmap(contact.Picture, imagesize, imagesize);
                                     }
                                 }
                             }

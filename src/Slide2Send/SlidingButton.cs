@@ -48,7 +48,7 @@ namespace Slide2Send
             this.rightLimit = Width;
             // The images are loaded from a UI folder beside the executing assembly, so they must
             // be deployed there. A missing file makes the constructor throw.
-            string path = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
+            string path = System.Reflection.Assembly.GetExecutingAssembly().Location;
             path=System.IO.Path.GetDirectoryName(path);
             sliderimage = new Bitmap(System.IO.Path.Combine(path,"UI/slider-vga.png"));
             imageforred=new Bitmap(System.IO.Path.Combine(path,"UI/red.png"));

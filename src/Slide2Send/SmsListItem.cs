@@ -23,3 +23,43 @@ namespace Slide2Send
 
     }
 }
+
+namespace Slide2Send
+{
+    public class SmsListItem : ISmsListItem
+    {
+        private MySmsMessage smsmessage;
+        private Contact contact;
+        private Image image;
+
+        public SmsListItem(MySmsMessage smsmessage, Contact contact, Image image)
+        {
+            this.smsmessage = smsmessage;
+            this.contact = contact;
+            this.image = image;
+        }
+
+        public MySmsMessage Smsmessage
+        {
+            get { return smsmessage; }
+        }
+
+        public Contact Contact
+        {
+            get { return contact; }
+        }
+
+        public Image Image
+        {
+            get { return image; }
+        }
+
+        /// <summary>
+        /// The number that the message came from, or went to for a sent one.
+        /// </summary>
+        public string Phonenumber
+        {
+            get { return smsmessage.Fulladres; }
+        }
+    }
+}
