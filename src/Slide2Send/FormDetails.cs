@@ -71,6 +71,7 @@ namespace Slide2Send
             lblContact.Text = contact.Name;
             lblTime.Text = message.Recieved.ToString("g");
             tbMessage.Text = message.Subject.Replace("\n", Environment.NewLine);
+            tbMessage.Select(0, 0);
             if (!message.Read)
             {
                 message.SetRead(true);

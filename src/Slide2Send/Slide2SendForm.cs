@@ -80,6 +80,16 @@ namespace Slide2Send
         {
         }
 
+        /// <summary>
+        /// A screen that is shown again comes on top of the others, as on the phone.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            if (Visible)
+                BringToFront();
+            base.OnVisibleChanged(e);
+        }
+
         protected override void OnClosing(CancelEventArgs e)
         {
             e.Cancel = true;
