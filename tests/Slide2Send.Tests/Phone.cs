@@ -131,7 +131,7 @@ namespace Slide2Send.Tests
         }
 
         /// <summary>
-        /// Answers the next message box; the text it showed is kept in Question.
+        /// Answers the next message box; its caption is kept in Question.
         /// </summary>
         protected static void Answer(DialogResult answer)
         {
@@ -143,7 +143,7 @@ namespace Slide2Send.Tests
                 if (box != null)
                 {
                     timer.Dispose();
-                    Question = string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)) + box.Text;
+                    Question = box.Text;
                     box.DialogResult = answer;
                 }
             };
