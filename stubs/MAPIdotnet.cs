@@ -131,7 +131,7 @@ namespace MAPIdotnet
         private static int lastId;
         private readonly byte[] entryId = BitConverter.GetBytes(++lastId);
         private EMessageFlags flags;
-        internal SmsFolder Folder;
+        internal readonly SmsFolder Folder;
         internal readonly SmsAddress Address;
         internal readonly DateTime Time;
         private readonly string text;

@@ -96,10 +96,10 @@ namespace Slide2Send
 
         private int MaxOffset()
         {
-            int rows = 0;
+            int bottom = 0;
             foreach (IKListItem item in items)
-                rows = Math.Max(rows, item.Bounds.Bottom + offset);
-            return Math.Max(0, rows - ClientSize.Height);
+                bottom = Math.Max(bottom, item.Bounds.Bottom + offset);
+            return Math.Max(0, bottom - ClientSize.Height);
         }
 
         protected override void OnPaint(PaintEventArgs e)
