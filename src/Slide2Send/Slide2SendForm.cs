@@ -81,12 +81,13 @@ namespace Slide2Send
         }
 
         /// <summary>
-        /// A screen that is shown again comes on top of the others, as on the phone.
+        /// A screen that is shown again comes on top of the others, as on the phone, once its window
+        /// is on screen.
         /// </summary>
         protected override void OnVisibleChanged(EventArgs e)
         {
             if (Visible)
-                BringToFront();
+                BeginInvoke(new MethodInvoker(BringToFront));
             base.OnVisibleChanged(e);
         }
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace Slide2Send.Tests
@@ -25,6 +26,19 @@ namespace Slide2Send.Tests
             Slide(List(Top<FormFolders>()), 20, 200);
             Assert.Same(inbox, Top<FormInbox>());
             Assert.False(folders.Visible);
+        }
+
+        [Fact]
+        public void DetailsShownBeforeComeOnTopOfTheFolderList()
+        {
+            FormInbox inbox = Start<FormInbox>(false);
+            Tap(inbox, 0);
+            LeftKey(Top<FormDetails>());
+            Slide(List(Top<FormInbox>()), 200, 20);
+            Tap(Top<FormFolders>(), 4);
+            Tap(Top<FormFolderList>(), 0);
+
+            Assert.Equal("Friday works, where is it?", Top<FormDetails>().Controls.OfType<TextBox>().First().Text);
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -63,13 +64,52 @@ namespace Slide2Send.Tests
             return Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
         }
 
+        [DllImport("libX11")]
+        private static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11")]
+        private static extern IntPtr XDefaultRootWindow(IntPtr display);
+        [DllImport("libX11")]
+        private static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+        [DllImport("libX11")]
+        private static extern int XFree(IntPtr data);
+        [DllImport("libX11")]
+        private static extern int XCloseDisplay(IntPtr display);
+
         /// <summary>
-        /// Waits for the screen to be shown, as after the highlight's delay.
+        /// The shown screen whose window lies highest in the X server's stacking order.
+        /// </summary>
+        protected static Slide2SendForm Front()
+        {
+            IntPtr display = XOpenDisplay(IntPtr.Zero);
+            try
+            {
+                IntPtr root, parent, children;
+                int count;
+                XQueryTree(display, XDefaultRootWindow(display), out root, out parent, out children, out count);
+                IntPtr[] order = new IntPtr[count];
+                if (count > 0)
+                    Marshal.Copy(children, order, 0, count);
+                XFree(children);
+                return Application.OpenForms.OfType<Slide2SendForm>().Where(f => f.Visible).OrderBy(f =>
+                {
+                    XQueryTree(display, f.Handle, out root, out parent, out children, out count);
+                    XFree(children);
+                    return Array.IndexOf(order, parent);
+                }).LastOrDefault();
+            }
+            finally
+            {
+                XCloseDisplay(display);
+            }
+        }
+
+        /// <summary>
+        /// Waits for the screen to be shown on top, as after the highlight's delay.
         /// </summary>
         protected static T Top<T>() where T : Form
         {
-            Pump(() => Visible<T>() != null);
-            T form = Visible<T>();
+            Pump(() => Front() is T);
+            T form = Front() as T;
             Assert.NotNull(form);
             return form;
         }
