@@ -277,13 +277,11 @@ namespace MAPIdotnet
         }
 
         /// <summary>
-        /// The id names its message wherever it lies in the store, so it is removed from its own
-        /// folder.
+        /// As in the phone's store, a folder deletes only a message that lies in it.
         /// </summary>
         public void DeleteMessage(IMAPIMessageID message)
         {
-            SmsRecord record = (SmsRecord)message;
-            if (record.Folder.Records.Remove(record)) record.Folder.Save();
+            if (Records.Remove((SmsRecord)message)) Save();
         }
 
         public void EmptyFolder()

@@ -59,11 +59,12 @@ namespace Slide2Send
             foreach (var l in letters)
             {
                 var letter = l.Letter;
-                e.Graphics.DrawRectangle(new Pen(Color.Black), l.Rectangle);
+                using (var pen = new Pen(Color.Black)) e.Graphics.DrawRectangle(pen, l.Rectangle);
                 var stringformat = new StringFormat();
                 stringformat.Alignment = StringAlignment.Center;
                 stringformat.LineAlignment = StringAlignment.Center;
-                e.Graphics.DrawString(letter, Font, new SolidBrush(Color.Black), l.Rectangle, stringformat);
+                using (var brush = new SolidBrush(Color.Black)) e.Graphics.DrawString(letter, Font, brush, l.Rectangle, stringformat);
+                stringformat.Dispose();
             }
         }
 
@@ -97,7 +98,7 @@ namespace Slide2Send
             if (m_selected != null)
             {
                 var col = SettingsService.HexStringToColor(Colorsettings.SelectedItemColor);
-                CreateGraphics().FillGradientRectangle(m_selected.Rectangle, col, Color.LightBlue, FillDirection.LeftToRight);
+                using (Graphics g = CreateGraphics()) g.FillGradientRectangle(m_selected.Rectangle, col, Color.LightBlue, FillDirection.LeftToRight);
 
                 // The timer turns itself off at its first tick, after 2000 ms.
                 var timer = new Timer();

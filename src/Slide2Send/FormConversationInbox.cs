@@ -234,7 +234,7 @@ namespace Slide2Send
             if (klvMessages != null)
             {
                 klvMessages.Selected = false;
-                klvMessages.Render(this.CreateGraphics(), klvMessages.Bounds);
+                using (Graphics g = this.CreateGraphics()) klvMessages.Render(g, klvMessages.Bounds);
 
                 ISmsListItem item = klvMessages.Value as ISmsListItem;
                 // The cast throws if the item is not a GroupedSmsListItem.

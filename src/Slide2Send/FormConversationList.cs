@@ -94,7 +94,7 @@ namespace Slide2Send
             if (item != null)
             {
                 item.Selected = false;
-                item.Render(CreateGraphics(), item.Bounds);
+                using (Graphics g = CreateGraphics()) item.Render(g, item.Bounds);
                 ISmsListItem smslistitem = item.Value as ISmsListItem;
                 FormMain.chosensmsmessage = smslistitem.Smsmessage;
                 MySmsContact contact = null;

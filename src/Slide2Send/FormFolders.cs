@@ -159,7 +159,7 @@ namespace Slide2Send
             if (listItem != null)
             {
                 listItem.SelectedItemColor = SettingsService.HexStringToColor(Colorsettings.SelectedItemColor);
-                listItem.Render(this.CreateGraphics(), listItem.Bounds);
+                using (Graphics g = this.CreateGraphics()) listItem.Render(g, listItem.Bounds);
                 // FormFolderList depends on this value being set before the timer pushes it.
                 FormMain.chosenfolder = listItem.Text;
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
@@ -177,7 +177,7 @@ namespace Slide2Send
             // after the push will throw.
             FormMain.fs.Push(typeof(FormFolderList));
             listItem.Selected = false;
-            listItem.Render(this.CreateGraphics(), listItem.Bounds);
+            using (Graphics g = this.CreateGraphics()) listItem.Render(g, listItem.Bounds);
         }
 
         void MenuBar_ButtonLeftClicked(object sender, EventArgs e)

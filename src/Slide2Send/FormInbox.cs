@@ -154,7 +154,7 @@ namespace Slide2Send
             if (item != null)
             {
                 item.Selected = false;
-                item.Render(CreateGraphics(), item.Bounds);
+                using (Graphics g = CreateGraphics()) item.Render(g, item.Bounds);
                 // Assumes every list item's Value is an ISmsListItem. Any other value gives null
                 // and throws on the next line.
                 ISmsListItem smslistitem = item.Value as ISmsListItem;

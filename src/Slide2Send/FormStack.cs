@@ -42,8 +42,6 @@ namespace Slide2Send
         //pushes a formobject onto the stack
         public void Push(System.Type FormType)
         {
-            // The monitor is released only on the path that creates a new form. The early return
-            // for a cached form leaves it entered.
             Monitor.Enter(this);
             foreach (Slide2SendForm f in List)
             {
@@ -56,6 +54,7 @@ namespace Slide2Send
                     // Pushing an already-cached type adds another history entry, so the same name
                     // can appear in stack several times.
                     stack.Add(FormType.Name);                    
+                    Monitor.Exit(this);
                     return;
                 }
             }

@@ -117,11 +117,11 @@ namespace Slide2Send
 
                         if (smsmessage.Sender != null)
                         {
+                            //reset contact
+                            contact = null;
                             try
                             {
                                 int contactnumber = cf.Items.Find(pdContact, smsmessage.Sender.ToString());
-                                //reset contact
-                                contact = null;
                                 // Find returns -1 when no contact's FileAs equals the sender text,
                                 // so the sender is tried again as a mobile number.
                                 if (contactnumber == -1)

@@ -130,6 +130,7 @@ namespace Slide2Send
             catch (Exception e)
             {
                 LoggingServices.WriteToLog(LoggingServices.GenerateDefaultLogFileName("Slide2Send"), e.Message);
+                this.sender = this.sender ?? string.Empty;
             }
 
             this.subject = smsmessage.Subject;
@@ -138,10 +139,9 @@ namespace Slide2Send
             // 25-character subject becomes 24 characters.
             if (smsmessage.Subject.Length > 20) this.shortsubject = smsmessage.Subject.Substring(0, 20) + " ...";
             else this.shortsubject = smsmessage.Subject;
-            // Sent items always count as read. Incoming ones count as read only if their flags are
-            // exactly Read.
+            // Sent items always count as read. Incoming ones count as read if their flags hold Read.
             if (this.sentitem) this.read = true;
-            else this.read = (smsmessage.Flags == EMessageFlags.Read);
+            else this.read = (smsmessage.Flags & EMessageFlags.Read) != 0;
         }
 
         /// <summary>   Sets the read state for this message.   </summary>
@@ -152,7 +152,7 @@ namespace Slide2Send
             // Passing false does nothing; a message cannot be marked unread here.
             if (b)
             {
-                this.originalmessage.Flags = EMessageFlags.Read;
+                this.originalmessage.Flags |= EMessageFlags.Read;
                 this.read = b;
             }
         }
@@ -161,7 +161,7 @@ namespace Slide2Send
 
         public void Delete()
         {
-            // Deletes from the message's own parent folder, unlike SmsCollection.Delete.
+            // Deletes from the message's own parent folder.
             this.originalmessage.MessageID.ParentFolder.OpenFolder().DeleteMessage(this.originalmessage.MessageID);
         }
     }

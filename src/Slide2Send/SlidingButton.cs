@@ -189,23 +189,24 @@ namespace Slide2Send
             Graphics gxOff = Graphics.FromImage(m_bmpOffscreen);
             gxOff.Clear(this.BackColor);
             //draw slider
-            gxOff.DrawRectangle(new Pen(Color.Black), button);
+            using (Pen pen = new Pen(Color.Black)) gxOff.DrawRectangle(pen, button);
             DrawButtonImage(gxOff, button);
             // The left colour fills from 0 up to the thumb, so it grows as the thumb is dragged
             // right.
-            gxOff.FillRectangle(new SolidBrush(colorleft), new Rectangle(0, 0, button.X, button.Height));
-            ImageAttributes ia = new ImageAttributes();
-            gxOff.DrawImage(imageforred,new Rectangle(0,0,button.X,button.Height),0,0,imageforred.Width,imageforred.Height,GraphicsUnit.Pixel,ia);
+            using (SolidBrush brush = new SolidBrush(colorleft)) gxOff.FillRectangle(brush, new Rectangle(0, 0, button.X, button.Height));
+            using (ImageAttributes ia = new ImageAttributes())
+                gxOff.DrawImage(imageforred,new Rectangle(0,0,button.X,button.Height),0,0,imageforred.Width,imageforred.Height,GraphicsUnit.Pixel,ia);
             this.DrawLetter(textleft, gxOff, this.ClientRectangle);
             // This width is computed from button.X, not from the thumb's right edge, so the fill
             // runs past the control. Drawing is clipped to the bitmap.
-            gxOff.FillRectangle(new SolidBrush(colorright),new Rectangle(button.X+button.Width,0,this.ClientRectangle.Width-button.X,button.Height));
+            using (SolidBrush brush = new SolidBrush(colorright)) gxOff.FillRectangle(brush,new Rectangle(button.X+button.Width,0,this.ClientRectangle.Width-button.X,button.Height));
             gxOff.DrawImage(imageforgreen,new Rectangle(button.X+button.Width ,0,ClientRectangle.Width-button.X,button.Height),new Rectangle(0,0,imageforgreen.Width,imageforgreen.Height),GraphicsUnit.Pixel);
             // The right-hand text is fitted into a box as wide as its own measured width in the
             // control font. The box is then right-aligned using the width measured in the fitted
             // font.
             Font f=FindBestFitFont(gxOff,textright,this.Font, new Rectangle(this.ClientRectangle.Right-Convert.ToInt32(e.Graphics.MeasureString(textright,this.Font).Width), 0, Convert.ToInt32(e.Graphics.MeasureString(textright, this.Font).Width), this.ClientRectangle.Height).Size);
             DrawLetter(textright, gxOff, new Rectangle(this.ClientRectangle.Right - Convert.ToInt32(e.Graphics.MeasureString(textright, f).Width), 0, Convert.ToInt32(e.Graphics.MeasureString(textright, f).Width), this.ClientRectangle.Height));
+            if (f != this.Font) f.Dispose();
             // The whole frame is composed off-screen and copied in one step. Together with the
             // empty OnPaintBackground, this avoids flicker.
             e.Graphics.DrawImage(m_bmpOffscreen, 0, 0);
@@ -285,7 +286,8 @@ namespace Slide2Send
             f = FindBestFitFont(g, letter.ToString(), f, rect.Size);
             SizeF s2 = g.MeasureString(letter.ToString(), f);
             // The text is always drawn at the top (y = 0), whatever rect.Top is.
-            g.DrawString(letter, f, new SolidBrush(Color.Black), rect.Left, 0);
+            using (SolidBrush brush = new SolidBrush(Color.Black)) g.DrawString(letter, f, brush, rect.Left, 0);
+            if (f != Font) f.Dispose();
         }
         /// <summary>
         /// Shrinks the font by 10% per step until the text fits proposedSize. For an empty or
@@ -293,6 +295,7 @@ namespace Slide2Send
         /// </summary>
         private Font FindBestFitFont(Graphics g, string text, Font font, Size proposedSize)
         {
+            Font givenFont = font;
             while (true)
             {
                 // Compute actual size, shrink if needed
@@ -304,9 +307,8 @@ namespace Slide2Send
                 // Try a smaller font (90% of old size)
                 Font oldFont = font;
                 font = new Font(font.Name, (float)(font.Size * 0.9), font.Style);
-                // Each intermediate font is disposed, including the font passed in on the first
-                // shrink. A caller passing this.Font can therefore have it disposed.
-                oldFont.Dispose();
+                // Each intermediate font is disposed; the font passed in stays with the caller.
+                if (oldFont != givenFont) oldFont.Dispose();
             }
             return font;
         }
@@ -316,6 +318,13 @@ namespace Slide2Send
         {
             if (disposing && components != null)
                 components.Dispose();
+            if (disposing)
+            {
+                sliderimage.Dispose();
+                imageforred.Dispose();
+                imageforgreen.Dispose();
+                if (m_bmpOffscreen != null) m_bmpOffscreen.Dispose();
+            }
             base.Dispose(disposing);
 
         }

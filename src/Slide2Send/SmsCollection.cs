@@ -260,9 +260,8 @@ namespace Slide2Send
 
             if (smsMessage != null)
             {
-                // Overwrites every flag with Read. PopulateProperties then reloads the flags from
-                // the store.
-                smsMessage.Originalmessage.Flags = EMessageFlags.Read;
+                // Adds Read to the flags. PopulateProperties then reloads the flags from the store.
+                smsMessage.Originalmessage.Flags |= EMessageFlags.Read;
                 smsMessage.Originalmessage.PopulateProperties(EMessageProperties.IMessageFlags);
 
                 OnSmsListChanged(new SmsCollectionChangedEventArgs(smsMessage.Id, false));
@@ -274,11 +273,10 @@ namespace Slide2Send
 
         public void Delete(MySmsMessage selectedmessage)
         {
-            // The store deletion always goes through inboxfolder, whichever folder the message
-            // came from.
+            // The store deletion goes through the folder the message came from.
             messages.Remove(selectedmessage);
 
-            inboxfolder.DeleteMessage(selectedmessage.Originalmessage.MessageID);
+            selectedmessage.Originalmessage.MessageID.ParentFolder.OpenFolder().DeleteMessage(selectedmessage.Originalmessage.MessageID);
 
             OnSmsDeleted(new SmsCollectionEventArgs(selectedmessage.Id));
         }
@@ -302,7 +300,7 @@ namespace Slide2Send
 
                 ids.Add(smsMessage.Id);
                 messages.Remove(smsMessage);
-                inboxfolder.DeleteMessage(smsMessage.Originalmessage.MessageID);
+                smsMessage.Originalmessage.MessageID.ParentFolder.OpenFolder().DeleteMessage(smsMessage.Originalmessage.MessageID);
             }
 
             OnSmsDeleteAllConversation(new SmsCollectionConversationEventArgs(ids));

@@ -61,6 +61,11 @@ namespace Slide2Send.Tests
             Assert.Same(conversation, Top<FormConversationList>());
             Assert.Equal(new[] { "Friday works, where is it?", "Dinner on Friday? I found a new place near the river." },
                 Messages(conversation).Select(m => m.Subject));
+
+            Tap(conversation, 0);
+            Answer(DialogResult.Yes);
+            RightKey(Top<FormDetails>());
+            Assert.DoesNotContain(Lines("Sent Items"), line => line.Contains("Friday works"));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -21,6 +22,11 @@ namespace Slide2Send.Tests
             LeftKey(sent);
             Tap(Top<FormFolders>(), 1);
             Assert.Equal(new[] { "Mia Wolf" }, Rows(Top<FormFolderList>()));
+            bool free = false;
+            Thread other = new Thread(() => { if (free = Monitor.TryEnter(FormMain.fs, 1000)) Monitor.Exit(FormMain.fs); });
+            other.Start();
+            other.Join();
+            Assert.True(free);
 
             LeftKey(sent);
             Slide(List(Top<FormFolders>()), 20, 200);

@@ -24,6 +24,10 @@ namespace Slide2Send.Tests
             FormConversationInbox inbox = Start<FormConversationInbox>(true);
             Slide(List(inbox), 20, 200);
             FormChooseNew form = Top<FormChooseNew>();
+            SlidingButton slider = form.Controls.OfType<SlidingButton>().First();
+            slider.Textleft = "Slide the button to the right to send this message to the number above";
+            slider.Refresh();
+            Assert.True(TextRenderer.MeasureText("On my way", form.Font).Width > 0);
             Write(form, "+4917155501", "On my way");
             SlideButton(form, true);
 
