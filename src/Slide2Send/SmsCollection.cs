@@ -273,10 +273,10 @@ namespace Slide2Send
 
         public void Delete(MySmsMessage selectedmessage)
         {
-            // The store deletion goes through the folder the message came from.
+            // The message is deleted from the folder it came from.
             messages.Remove(selectedmessage);
 
-            selectedmessage.Originalmessage.MessageID.ParentFolder.OpenFolder().DeleteMessage(selectedmessage.Originalmessage.MessageID);
+            selectedmessage.Delete();
 
             OnSmsDeleted(new SmsCollectionEventArgs(selectedmessage.Id));
         }
@@ -300,7 +300,7 @@ namespace Slide2Send
 
                 ids.Add(smsMessage.Id);
                 messages.Remove(smsMessage);
-                smsMessage.Originalmessage.MessageID.ParentFolder.OpenFolder().DeleteMessage(smsMessage.Originalmessage.MessageID);
+                smsMessage.Delete();
             }
 
             OnSmsDeleteAllConversation(new SmsCollectionConversationEventArgs(ids));
