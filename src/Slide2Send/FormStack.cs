@@ -141,9 +141,8 @@ namespace Slide2Send
             {
                 if (form.Name.Equals("FormMain"))
                 {
-                    // 6 is passed as the show-window command for the form named "FormMain". Every
-                    // other cached form is hidden.
-                    ResizeServices.ShowWindow(form.Handle, 6);
+                    // The form named "FormMain" is minimized. Every other cached form is hidden.
+                    ResizeServices.ShowWindow(form.Handle, ResizeServices.SW_MINIMIZED);
                 }
                 else
                 {
