@@ -96,17 +96,17 @@ namespace Slide2Send
         /// </summary>
         private void MoveButton(int x)
         {
-            int num = x - this.lastClick.X;
-            int x2 = this.button.X + num;
-            if (x2 <= this.leftLimit)
+            int distance = x - this.lastClick.X;
+            int newX = this.button.X + distance;
+            if (newX <= this.leftLimit)
             {
-                x2 = this.leftLimit;
+                newX = this.leftLimit;
             }
-            if ((x2 + this.button.Width) >= this.rightLimit)
+            if ((newX + this.button.Width) >= this.rightLimit)
             {
-                x2 = this.rightLimit - this.button.Width;
+                newX = this.rightLimit - this.button.Width;
             }
-            this.button = new Rectangle(x2, this.button.Y, this.button.Width, this.button.Height);
+            this.button = new Rectangle(newX, this.button.Y, this.button.Width, this.button.Height);
             this.lastClick.X = x;
             this.Invalidate();
 
@@ -247,29 +247,29 @@ namespace Slide2Send
         /// </summary>
         public static void DrawArrow(Graphics graphics,Pen pen, Rectangle area, bool right)
         {
-            // Integer division. Example: a 30×60 area gives height 10, num3 20 and num2 40.
-            int height = Convert.ToInt32(area.Height / 3);
-            int num3 = Convert.ToInt32(area.Width / 3);
-            int num2 = area.Width - num3;
+            // Integer division. Example: a 30×60 area gives height 10, headWidth 20 and headStart 40.
+            int height = area.Height / 3;
+            int headWidth = area.Width / 3;
+            int headStart = area.Width - headWidth;
             Point[] points = new Point[7];
             if (right)
             {
                 points[0] = new Point(area.Left + 10, area.Top + height);
-                points[1] = new Point(area.Left + num2, area.Top + height);
-                points[2] = new Point(area.Left + num2, area.Top);
+                points[1] = new Point(area.Left + headStart, area.Top + height);
+                points[2] = new Point(area.Left + headStart, area.Top);
                 points[3] = new Point(area.Right, area.Top + (area.Height / 2));
-                points[4] = new Point(area.Left + num2, area.Bottom);
-                points[5] = new Point(area.Left + num2, area.Bottom - height);
+                points[4] = new Point(area.Left + headStart, area.Bottom);
+                points[5] = new Point(area.Left + headStart, area.Bottom - height);
                 points[6] = new Point(area.Left + 10, area.Bottom - height);
             }
             else
             {
                 points[0] = new Point(area.Right - 10, area.Top + height);
-                points[1] = new Point(area.Right - num2, area.Top + height);
-                points[2] = new Point(area.Right - num2, area.Top);
+                points[1] = new Point(area.Right - headStart, area.Top + height);
+                points[2] = new Point(area.Right - headStart, area.Top);
                 points[3] = new Point(area.Left, area.Top + (area.Height / 2));
-                points[4] = new Point(area.Right - num2, area.Bottom);
-                points[5] = new Point(area.Right - num2, area.Bottom - height);
+                points[4] = new Point(area.Right - headStart, area.Bottom);
+                points[5] = new Point(area.Right - headStart, area.Bottom - height);
                 points[6] = new Point(area.Right - 10, area.Bottom - height);
             }
             graphics.DrawPolygon(pen, points);
@@ -281,10 +281,7 @@ namespace Slide2Send
         #region Text Drawing
         private void DrawLetter(string letter, Graphics g, Rectangle rect)
         {
-            float size = rect.Width;
-            Font f = Font;
-            f = FindBestFitFont(g, letter.ToString(), f, rect.Size);
-            SizeF s2 = g.MeasureString(letter.ToString(), f);
+            Font f = FindBestFitFont(g, letter, Font, rect.Size);
             // The text is always drawn at the top (y = 0), whatever rect.Top is.
             using (SolidBrush brush = new SolidBrush(Color.Black)) g.DrawString(letter, f, brush, rect.Left, 0);
             if (f != Font) f.Dispose();
