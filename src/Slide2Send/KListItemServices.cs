@@ -57,9 +57,7 @@ namespace Slide2Send
                         }
                     }
 
-                    ISmsListItem item = null;
-                    item = new SmsListItem(smsmessage, contact, img);
-                    liste.Add(item);
+                    liste.Add(new SmsListItem(smsmessage, contact, img));
                 }
 
             }

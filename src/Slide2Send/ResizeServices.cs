@@ -102,7 +102,7 @@ namespace Slide2Send
             Bitmap result = 
                 new Bitmap(nWidth, nHeight, PixelFormat.Format32bppRgb);
             using (Graphics g = 
-                Graphics.FromImage((Image)result))
+                Graphics.FromImage(result))
                 g.DrawImage(b, 
                     new Rectangle(0, 0, nWidth, nHeight),
                     new Rectangle(0, 0, b.Width, b.Height),

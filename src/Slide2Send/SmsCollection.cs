@@ -95,13 +95,12 @@ namespace Slide2Send
         private void RetrieveSmsInbox(bool conversationmode)
         {
             this.conversationmode = conversationmode;
-                MAPI map = new MAPI();
-                IMAPIMsgStore[] msgs = map.MessageStores;
-                List<ISmsListItem> items = new List<ISmsListItem>();
+                MAPI mapi = new MAPI();
+                IMAPIMsgStore[] stores = mapi.MessageStores;
 
-                for (int i = 0; i < msgs.Length; i++)
+                for (int i = 0; i < stores.Length; i++)
                 {
-                    IMAPIMsgStore store = msgs[i];
+                    IMAPIMsgStore store = stores[i];
 
                     if (store.ToString().Equals("SMS"))
                     {
@@ -110,9 +109,9 @@ namespace Slide2Send
 
                         // NumSubItems is read once, so this fetches the whole folder in a single
                         // batch.
-                        IMAPIMessage[] messageFolder = inboxfolder.GetNextMessages(inboxfolder.NumSubItems);
+                        IMAPIMessage[] inboxMessages = inboxfolder.GetNextMessages(inboxfolder.NumSubItems);
 
-                        foreach (IMAPIMessage smsmessage in messageFolder)
+                        foreach (IMAPIMessage smsmessage in inboxMessages)
                         {
                             messages.Add(new MySmsMessage(smsmessage, false));
                         }
@@ -143,8 +142,8 @@ namespace Slide2Send
 
                         if (this.conversationmode)
                         {
-                            IMAPIMessage[] sendFolder = sentItemsFolder.GetNextMessages(sentItemsFolder.NumSubItems);
-                            foreach (IMAPIMessage smsmessage in sendFolder)
+                            IMAPIMessage[] sentMessages = sentItemsFolder.GetNextMessages(sentItemsFolder.NumSubItems);
+                            foreach (IMAPIMessage smsmessage in sentMessages)
                             {
                                 messages.Add(new MySmsMessage(smsmessage, true));
                             }
@@ -289,13 +288,13 @@ namespace Slide2Send
         public void Delete(ICollection<MySmsMessage> selectedmessages)
         {
             List<Guid> ids = new List<Guid>();
-            Guid cinv = Guid.Empty;
+            Guid firstId = Guid.Empty;
             
             foreach (MySmsMessage smsMessage in selectedmessages)
             {
-                if (cinv == Guid.Empty)
+                if (firstId == Guid.Empty)
                 {
-                    cinv = smsMessage.Id;
+                    firstId = smsMessage.Id;
                 }
 
                 ids.Add(smsMessage.Id);
@@ -304,7 +303,7 @@ namespace Slide2Send
             }
 
             OnSmsDeleteAllConversation(new SmsCollectionConversationEventArgs(ids));
-            OnSmsListChanged(new SmsCollectionChangedEventArgs(cinv, true));
+            OnSmsListChanged(new SmsCollectionChangedEventArgs(firstId, true));
         }
 
         #endregion
