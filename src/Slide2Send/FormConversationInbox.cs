@@ -26,11 +26,11 @@ namespace Slide2Send
 
         private System.Windows.Forms.MainMenu mainMenu1;
         private SmsCollectionListControl klcInboxMessages;
-        private MenuItem button2;
-        private MenuItem button1;
-        private MenuItem button3;
-        private MenuItem button4;
-        private MenuItem button5;
+        private MenuItem menuItemDeleteAll;
+        private MenuItem menuItemAbout;
+        private MenuItem menuItemExit;
+        private MenuItem menuItemMinimize;
+        private MenuItem menuItemRefresh;
 
         #endregion
 
@@ -57,24 +57,24 @@ namespace Slide2Send
         public override void InitializeComponent()
         {
             mainMenu1 = new System.Windows.Forms.MainMenu();
-            button1 = new MenuItem();
-            button2 = new MenuItem();
-            button3 = new MenuItem();
-            button4 = new MenuItem();
-            button5 = new MenuItem();
+            menuItemAbout = new MenuItem();
+            menuItemDeleteAll = new MenuItem();
+            menuItemExit = new MenuItem();
+            menuItemMinimize = new MenuItem();
+            menuItemRefresh = new MenuItem();
             this.SuspendLayout();
             // 
-            // button1
+            // menuItemAbout
             // 
-            button1.Text = "About";
+            menuItemAbout.Text = "About";
             // 
-            // button2
+            // menuItemDeleteAll
             // 
-            button2.Text = "Delete all";
+            menuItemDeleteAll.Text = "Delete all";
             // 
-            // button3
+            // menuItemExit
             // 
-            this.button3.Text = "Exit";
+            this.menuItemExit.Text = "Exit";
             // 
             // FormMain
             // 
@@ -115,20 +115,20 @@ namespace Slide2Send
           
             this.MenuBar.RightMenu = Languagesettings.Language.Menu;
 
-            button1.Text = Languagesettings.Language.About;
-            button2.Text = Languagesettings.Language.DeleteAll;
-            button3.Text = Languagesettings.Language.Exit;
-            button4.Text = Languagesettings.Language.Minimize;
-            button5.Text = Languagesettings.Language.Refresh;
+            menuItemAbout.Text = Languagesettings.Language.About;
+            menuItemDeleteAll.Text = Languagesettings.Language.DeleteAll;
+            menuItemExit.Text = Languagesettings.Language.Exit;
+            menuItemMinimize.Text = Languagesettings.Language.Minimize;
+            menuItemRefresh.Text = Languagesettings.Language.Refresh;
 
-            button1.Click += new EventHandler(button1_Click);
-            button2.Click += new EventHandler(button2_Click);
-            button3.Click += new EventHandler(button3_Click);
-            button4.Click += new EventHandler(button4_Click);
-            button5.Click += new EventHandler(button5_Click);
+            menuItemAbout.Click += new EventHandler(menuItemAbout_Click);
+            menuItemDeleteAll.Click += new EventHandler(menuItemDeleteAll_Click);
+            menuItemExit.Click += new EventHandler(menuItemExit_Click);
+            menuItemMinimize.Click += new EventHandler(menuItemMinimize_Click);
+            menuItemRefresh.Click += new EventHandler(menuItemRefresh_Click);
 
             // add the correct stuff to the menubar
-            this.MenuBar.AddRightMenuItems(new MenuItem[] { button1, button2, button3, button4, button5 });
+            this.MenuBar.AddRightMenuItems(new MenuItem[] { menuItemAbout, menuItemDeleteAll, menuItemExit, menuItemMinimize, menuItemRefresh });
 
             klcInboxMessages.Location = new Point(0, 0);
             klcInboxMessages.SelectedItemChanged += new EventHandler(klcInboxMessages_SelectedItemChanged);
@@ -136,7 +136,7 @@ namespace Slide2Send
             klcInboxMessages.SlideRightToLeftChanged += new KListControl.SlideRightToLeftHandler(klcInboxMessages_SlideRightToLeftChanged);
         }
 
-        void button1_Click(object sender, EventArgs e)
+        void menuItemAbout_Click(object sender, EventArgs e)
         {
             FormMain.fs.Push(typeof(FormAbout));
         }
@@ -144,7 +144,7 @@ namespace Slide2Send
         /// <summary>
         /// No is the default button, so an accidental confirm keeps the messages.
         /// </summary>
-        void button2_Click(object sender, EventArgs e)
+        void menuItemDeleteAll_Click(object sender, EventArgs e)
         {
             DialogResult result = MessageBox.Show(Languagesettings.Language.AreYouSure, Languagesettings.Language.DeleteAllMessages,
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
@@ -155,7 +155,7 @@ namespace Slide2Send
             }
         }
 
-        void button3_Click(object sender, EventArgs e)
+        void menuItemExit_Click(object sender, EventArgs e)
         {
             if (Applicationsettings.Debug)
             {
@@ -164,12 +164,12 @@ namespace Slide2Send
             FormMain.fs.Stop();
         }
 
-        void button4_Click(object sender, EventArgs e)
+        void menuItemMinimize_Click(object sender, EventArgs e)
         {
             FormMain.fs.MinimizeAll();
         }
 
-        void button5_Click(object sender, EventArgs e)
+        void menuItemRefresh_Click(object sender, EventArgs e)
         {
             klcInboxMessages.RepopulateList();
         }

@@ -16,10 +16,10 @@ namespace Slide2Send
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.MainMenu mainMenu1;
         private KListControl klcInboxMessages;
-        private MenuItem button1;
-        private MenuItem button2;
-        private MenuItem button3;
-        private MenuItem button4;
+        private MenuItem menuItemAbout;
+        private MenuItem menuItemDeleteAll;
+        private MenuItem menuItemExit;
+        private MenuItem menuItemMinimize;
 		#endregion
 	
         #region Startup/Cleanup methods
@@ -34,19 +34,19 @@ namespace Slide2Send
             this.MenuBar. ButtonLeftClicked+= new MenuBar.ButtonLeftHandler(MenuBar_ButtonLeftClicked);
             this.MenuBar.RightMenu = Languagesettings.Language.Menu;
             // These handlers are attached to the shared collection each time Startup runs and are
-            // never detached in the code shown.
+            // never detached.
             FormMain.Smscollection.SmsRecieved += new SmsCollection.SmsRecievedHandler(smscollection_SmsRecieved);
             FormMain.Smscollection.SmsListChanged += new SmsCollection.SmsListChangedHandler(smscollection_SmsListChanged);
             FormMain.Smscollection.SmsDelete += new SmsCollection.SmsDeleteHandler(smscollection_SmsListChanged);
-            this.button1.Text = Languagesettings.Language.About;
-            this.button2.Text = Languagesettings.Language.DeleteAll;
-            this.button3.Text = Languagesettings.Language.Exit;
-            this.button4.Text = Languagesettings.Language.Minimize;
-            button1.Click += new EventHandler(button1_Click);
-            button2.Click += new EventHandler(button2_Click);
-            button3.Click += new EventHandler(button3_Click);
-            button4.Click += new EventHandler(button4_Click);
-            this.MenuBar.AddRightMenuItems(new MenuItem[]{button1,button2,button3,button4});
+            this.menuItemAbout.Text = Languagesettings.Language.About;
+            this.menuItemDeleteAll.Text = Languagesettings.Language.DeleteAll;
+            this.menuItemExit.Text = Languagesettings.Language.Exit;
+            this.menuItemMinimize.Text = Languagesettings.Language.Minimize;
+            menuItemAbout.Click += new EventHandler(menuItemAbout_Click);
+            menuItemDeleteAll.Click += new EventHandler(menuItemDeleteAll_Click);
+            menuItemExit.Click += new EventHandler(menuItemExit_Click);
+            menuItemMinimize.Click += new EventHandler(menuItemMinimize_Click);
+            this.MenuBar.AddRightMenuItems(new MenuItem[]{menuItemAbout,menuItemDeleteAll,menuItemExit,menuItemMinimize});
             this.klcInboxMessages.SelectedItemChanged += new EventHandler(klcInboxMessages_SelectedItemChanged);
             this.klcInboxMessages.SlideLeftToRightChanged += new KListControl.SlideLeftToRightHandler(klcInboxMessages_SlideLeftToRightChanged);
             this.klcInboxMessages.SlideRightToLeftChanged += new KListControl.SlideRightToLeftHandler(klcInboxMessages_SlideRightToLeftChanged);
@@ -54,13 +54,13 @@ namespace Slide2Send
 
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void menuItemAbout_Click(object sender, EventArgs e)
         {
             FormMain.fs.Push(typeof(FormAbout));
 
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void menuItemDeleteAll_Click(object sender, EventArgs e)
         {
             DialogResult result = System.Windows.Forms.MessageBox.Show(Languagesettings.Language.AreYouSure, Languagesettings.Language.DeleteAllMessages, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
             if (result == DialogResult.Yes)
@@ -71,7 +71,7 @@ namespace Slide2Send
 
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void menuItemExit_Click(object sender, EventArgs e)
         {
             if (Applicationsettings.Debug)
             {
@@ -80,7 +80,7 @@ namespace Slide2Send
             FormMain.fs.Stop();
 
         }
-        private void button4_Click(object sender, EventArgs e)
+        private void menuItemMinimize_Click(object sender, EventArgs e)
         {
             FormMain.fs.MinimizeAll();
 
@@ -197,25 +197,25 @@ namespace Slide2Send
         public override void InitializeComponent()
         {
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
-            this.button1 = new System.Windows.Forms.MenuItem();
-            this.button2 = new System.Windows.Forms.MenuItem();
-            this.button3 = new System.Windows.Forms.MenuItem();
-            this.button4 = new System.Windows.Forms.MenuItem();
+            this.menuItemAbout = new System.Windows.Forms.MenuItem();
+            this.menuItemDeleteAll = new System.Windows.Forms.MenuItem();
+            this.menuItemExit = new System.Windows.Forms.MenuItem();
+            this.menuItemMinimize = new System.Windows.Forms.MenuItem();
             this.klcInboxMessages = new KListControl();
 			this.SuspendLayout();
         
         //
-        // button1
+        // menuItemAbout
         //
-        this.button1.Text = "About";
+        this.menuItemAbout.Text = "About";
         //
-        // button2
+        // menuItemDeleteAll
         //
-        this.button2.Text = "Delete all";
+        this.menuItemDeleteAll.Text = "Delete all";
         //
-        // button3
+        // menuItemExit
         //
-        this.button3.Text = "Exit";
+        this.menuItemExit.Text = "Exit";
         //
         // klcInboxMessages
         //
