@@ -89,7 +89,7 @@ namespace Slide2Send
         protected override void Startup()
         {
             folders = FormMain.Smscollection.Folders;
-            // This session's contacts field is never read in the code shown.
+            // The session's contacts are kept in a field that nothing reads.
             contacts = new OutlookSession().Contacts;
 
             this.MenuBar.LeftMenu = Languagesettings.Language.Back;
