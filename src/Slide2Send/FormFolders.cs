@@ -126,7 +126,7 @@ namespace Slide2Send
 
         void FillFolders()
         {
-            int z = 0;
+            int row = 0;
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
@@ -140,9 +140,9 @@ namespace Slide2Send
                                "UI/" + pair.Key + ".png"));
                     KListItem listitem = new KListItem(klcInboxMessages, pair.Value.DisplayName, pair.Value, image, Guid.Empty);
                     listitem.XIndex = 0;
-                    listitem.YIndex = z;
+                    listitem.YIndex = row;
                     klcInboxMessages.AddItem(listitem);
-                    z++;
+                    row++;
                 }
             }
             finally
