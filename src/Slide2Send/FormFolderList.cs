@@ -96,7 +96,7 @@ namespace Slide2Send
             if (item != null)
             {
                 item.Selected = false;
-                item.Render(CreateGraphics(), item.Bounds);
+                using (Graphics g = CreateGraphics()) item.Render(g, item.Bounds);
                 ISmsListItem smslistitem = item.Value as ISmsListItem;
                 FormMain.chosensmsmessage = smslistitem.Smsmessage;
                 FormMain.Chosencontacts.Add((smslistitem.Contact != null)
